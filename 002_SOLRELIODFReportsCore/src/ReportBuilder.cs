@@ -160,10 +160,10 @@ public class ReportBuilder
 			{
 				case TypeCode.Char:
 				case TypeCode.String:
-					writer!.WriteText(value as String, isSubTot ? XlsStyles.SubTotalText : XlsStyles.Normal);
+					writer!.WriteText(value as String, isSubTot ? XlsStyles.FooterText : XlsStyles.Normal);
 					break;
 				case TypeCode.DateTime:
-					writer!.WriteDate(value as DateTime?, isSubTot ? XlsStyles.SubTotalDateText : XlsStyles.DateText);
+					writer!.WriteDate(value as DateTime?, isSubTot ? XlsStyles.FooterDate : XlsStyles.NormalDate);
 					break;
 				case TypeCode.Boolean:
 				case TypeCode.SByte:
@@ -174,12 +174,12 @@ public class ReportBuilder
 				case TypeCode.UInt32:
 				case TypeCode.Int64:
 				case TypeCode.UInt64:
-					writer!.WriteNumber(value, isSubTot ? XlsStyles.SubTotalIntNumber : XlsStyles.NormalNumber);
+					writer!.WriteNumber(value, isSubTot ? XlsStyles.FooterInt : XlsStyles.NormalInt);
 					break;
 				case TypeCode.Single:
 				case TypeCode.Double:
 				case TypeCode.Decimal:
-					writer!.WriteNumber(value, isSubTot ? XlsStyles.SubTotalDoubleNumber : XlsStyles.DoubleNumber);
+					writer!.WriteNumber(value, isSubTot ? XlsStyles.FooterNumber : XlsStyles.NormalNumber);
 					break;
 				case TypeCode.Object:
 					if (value is Byte[] img)

@@ -50,8 +50,17 @@ namespace SOLRELIO.DFReports.Core
             }
             catch (Exception ex)
             {
-                throw new FormatException(string.Format(Resources.ErrParamFormatValue, Name), ex);
+                throw new FormatException(string.Format(Resources.ErrParamFormatValue, Name, ex.Message), ex);
             }
+        }
+
+        /// <summary>
+        /// Retourne la valeur du paramètre au format invariant, utilisée dans la commande SQL
+        /// </summary>
+        /// <returns>retourne 1 ou 0</returns>
+        public override string ToStringInvariant()
+        {
+            return Value.FormatInvariant();
         }
     }
 }

@@ -154,8 +154,17 @@ namespace SOLRELIO.DFReports.Core
             }
             catch (Exception ex)
             {
-                throw new FormatException(string.Format(Resources.ErrParamFormatValue, Name), ex);
+                throw new FormatException(string.Format(Resources.ErrParamFormatValue, Name, ex.Message), ex);
             }
+        }
+
+        /// <summary>
+        /// Retourne la valeur du paramètre au format invariant, utilisée dans la commande SQL
+        /// </summary>
+        /// <returns>retourne la date au format invariant (yyyy-MM-dd)</returns>
+        public override string ToStringInvariant()
+        {
+            return Value.FormatInvariant();
         }
     }
 }

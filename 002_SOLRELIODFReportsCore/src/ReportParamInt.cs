@@ -56,7 +56,7 @@ namespace SOLRELIO.DFReports.Core
             }
             catch (Exception ex)
             {
-                throw new FormatException(string.Format(Resources.ErrParamFormatValue, Name), ex);
+                throw new FormatException(string.Format(Resources.ErrParamFormatValue, Name, ex.Message), ex);
             }
         }
     }

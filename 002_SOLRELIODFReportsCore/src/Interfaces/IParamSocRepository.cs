@@ -1,5 +1,3 @@
-using SOLRELIO.DFReports.Core.Entities.Param;
-
 namespace SOLRELIO.DFReports.Core.Interfaces;
 
 /// <summary>

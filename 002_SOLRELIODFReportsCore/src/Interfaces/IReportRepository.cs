@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SOLRELIO.DFReports.Core.Entities.Reports;
 
 namespace SOLRELIO.DFReports.Core.Interfaces;
 

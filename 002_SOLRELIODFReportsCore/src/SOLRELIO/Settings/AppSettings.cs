@@ -1,3 +1,5 @@
+using SOLRELIO.DFReports.Core.SOLRELIO.Ini;
+
 namespace SOLRELIO.DFReports.Core.SOLRELIO.Settings
 {
     public class AppSettings<U, M> : IAppSettings where U : ISettings, new() where M : ISettings, new()

@@ -1,4 +1,5 @@
 using System.Text.Json;
+using SOLRELIO.DFReports.Core.SOLRELIO.Ini;
 
 namespace SOLRELIO.DFReports.Core.SOLRELIO.Settings
 {

@@ -92,8 +92,12 @@ SELECT Client, Montant * @Taux AS Remise, {Mode} AS Mode FROM Ventes WHERE Clien
         File.WriteAllText(ReportFile(name), $"<ReportDef><Name>{name}</Name><Title>{title}</Title><Parameters>{parameters}</Parameters><SqlCommand><![CDATA[{sql}]]></SqlCommand></ReportDef>");
     }
 
+    /// <summary>
+    /// Writes the keys anew, in place of whatever SOLRELIOFac's key held.
+    /// </summary>
     public void WriteRegistry()
     {
+        Registry.CurrentUser.DeleteSubKeyTree(BaseKey, false);
         using (RegistryKey connections = Registry.CurrentUser.CreateSubKey(BaseKey + @"\Connections"))
         {
             string cs = $"Provider=SQLOLEDB.1;{ConnectionString};DataTypeCompatibility=80";

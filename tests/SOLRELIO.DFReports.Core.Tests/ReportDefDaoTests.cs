@@ -58,6 +58,14 @@ public sealed class ReportDefDaoTests : IDisposable
             new DateTime(today.Year, 2, DateTime.DaysInMonth(today.Year, 2)), today], def.Parameters.Select(p => p.Value));
     }
 
+    [Fact]
+    public void NamesTheParameterWhoseFormatFails()
+    {
+        IReportParam param = ReportDefDao.GetReportDef(WriteParams(@"<D Type=""datetime"" Format=""%"" InitialValue=""2024-1-1"" />")).Parameters[0];
+        var ex = Assert.Throws<FormatException>(() => param.ToNameValueString());
+        Assert.Equal("Erreur dans la propriété D du paramètre. Chaîne de format de date incorrecte : %", ex.Message);
+    }
+
     [Theory]
     [InlineData(@"<Name>n</Name><Title>t</Title><Parameters><P Type=""money"" /></Parameters>")]
     [InlineData(@"<Name>n</Name><Title>t</Title><Parameters><P Type=""string"" Format=""0"" /></Parameters>")]

@@ -26,7 +26,10 @@ sealed class TdsSession(TcpClient client, string dataDir)
                 {
                     case PreLogin: Send(PreLoginReply()); break;
                     case Login7: Send(Login(data)); break;
-                    case SqlBatch: Send(Execute(Encoding.Unicode.GetString(data, AllHeadersLength(data), data.Length - AllHeadersLength(data)), [])); break;
+                    case SqlBatch:
+                        int headers = AllHeadersLength(data);
+                        Send(Execute(Encoding.Unicode.GetString(data, headers, data.Length - headers), []));
+                        break;
                     case Rpc: Send(RunRpc(data)); break;
                     case Attention: Send(new Tokens().Done(Tokens.DoneAttention, 0).ToArray()); break;
                 }

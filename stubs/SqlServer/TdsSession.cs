@@ -105,7 +105,7 @@ sealed class TdsSession(TcpClient client, string dataDir)
         }
         catch (Exception ex)
         {
-            return new Tokens().Error(ex.Message).Done(Tokens.DoneError, 0).ToArray();
+            return ErrorReply(ex.Message);
         }
         return new Tokens().CollationChange().LoginAck().Done(0, 0).ToArray();
     }
@@ -131,7 +131,7 @@ sealed class TdsSession(TcpClient client, string dataDir)
 
     byte[] Execute(string sql, IReadOnlyList<(string Name, object? Value)> parameters)
     {
-        if (_db == null) return new Tokens().Error("Not logged in.").Done(Tokens.DoneError, 0).ToArray();
+        if (_db == null) return ErrorReply("Not logged in.");
         return new SqlRunner(_db).Run(sql, parameters).ToArray();
     }
 
@@ -143,7 +143,7 @@ sealed class TdsSession(TcpClient client, string dataDir)
         var reader = new ParamReader(data, AllHeadersLength(data));
         ushort nameLength = reader.UInt16();
         if (nameLength != 0xFFFF || reader.UInt16() != SpExecuteSql)
-            return new Tokens().Error("Only sp_executesql is supported.").Done(Tokens.DoneError, 0).ToArray();
+            return ErrorReply("Only sp_executesql is supported.");
         reader.UInt16();
         var parameters = new List<(string Name, object? Value)>();
         try
@@ -152,10 +152,12 @@ sealed class TdsSession(TcpClient client, string dataDir)
         }
         catch (NotSupportedException ex)
         {
-            return new Tokens().Error(ex.Message).Done(Tokens.DoneError, 0).ToArray();
+            return ErrorReply(ex.Message);
         }
         return Execute(parameters[0].Value as string ?? string.Empty, parameters.Skip(2).ToList());
     }
+
+    static byte[] ErrorReply(string message) => new Tokens().Error(message).Done(Tokens.DoneError, 0).ToArray();
 
     static int AllHeadersLength(byte[] data) => BitConverter.ToInt32(data, 0);
 

@@ -186,6 +186,10 @@ public class ReportBuilder
 					{
 						writer!.WriteImage(img);
 					}
+					else
+					{
+						writer!.WriteText(null, isSubTot ? XlsStyles.FooterText : XlsStyles.Normal);
+					}
 					break;
 				default:
 					break;

@@ -90,30 +90,31 @@ public class DatabaseTests(SqlServerFixture db) : IClassFixture<SqlServerFixture
 
         using var workbook = new XLWorkbook(file);
         IXLWorksheet sheet = workbook.Worksheet(1);
-        object[] Row(int row) => sheet.Row(row).Cells(1, 4).Select(c => c.IsEmpty() ? null! : c.Value.IsNumber ? c.Value.GetNumber() : c.Value.IsDateTime ? c.Value.GetDateTime() : (object)c.Value.GetText()).ToArray();
+        object[] Row(int row) => sheet.Row(row).Cells(1, 5).Select(c => c.IsEmpty() ? null! : c.Value.IsNumber ? c.Value.GetNumber() : c.Value.IsDateTime ? c.Value.GetDateTime() : (object)c.Value.GetText()).ToArray();
 
         Assert.Equal("Fictive SA   -   Ventes du mois", sheet.Cell(1, 1).GetText());
         Assert.True(sheet.Cell(1, 1).Style.Font.Bold);
         Assert.Equal(def.Parameters.Select(p => p.ToNameValueString()), Enumerable.Range(3, 6).Select(r => sheet.Cell(r, 1).GetText()));
         Assert.Equal("Du : 01/01/2026", sheet.Cell(4, 1).GetText());
 
-        object[] header = ["Client", "DateVente", "Quantite", "Montant"];
+        object[] header = ["Client", "DateVente", "Quantite", "Photo", "Montant"];
         Assert.Equal(header, Row(10));
         Assert.True(sheet.Cell(10, 1).Style.Font.Bold);
-        Assert.Equal(["ACME", new DateTime(2026, 1, 10), 3.0, 10.5], Row(11));
-        Assert.Equal(["BETA", new DateTime(2026, 2, 1), 5.0, 20.25], Row(12));
-        Assert.Equal(("dd/mm/yyyy", "#,##0", "#,##0.00"), (sheet.Cell(11, 2).Style.NumberFormat.Format, sheet.Cell(11, 3).Style.NumberFormat.Format, sheet.Cell(11, 4).Style.NumberFormat.Format));
+        Assert.Equal(["ACME", new DateTime(2026, 1, 10), 3.0, null!, 10.5], Row(11));
+        Assert.Equal("D11", sheet.Pictures.Single().TopLeftCell.Address.ToString());
+        Assert.Equal(["BETA", new DateTime(2026, 2, 1), 5.0, null!, 20.25], Row(12));
+        Assert.Equal(("dd/mm/yyyy", "#,##0", "#,##0.00"), (sheet.Cell(11, 2).Style.NumberFormat.Format, sheet.Cell(11, 3).Style.NumberFormat.Format, sheet.Cell(11, 5).Style.NumberFormat.Format));
         Assert.False(sheet.Cell(11, 1).Style.Font.Bold);
 
-        Assert.Equal(["Sous-total", null!, 8.0, 30.75], Row(13));
-        Assert.True(sheet.Cell(13, 1).Style.Font.Bold && sheet.Cell(13, 3).Style.Font.Bold && sheet.Cell(13, 4).Style.Font.Bold);
+        Assert.Equal(["Sous-total", null!, 8.0, null!, 30.75], Row(13));
+        Assert.True(sheet.Cell(13, 1).Style.Font.Bold && sheet.Cell(13, 3).Style.Font.Bold && sheet.Cell(13, 5).Style.Font.Bold);
         Assert.Equal("#,##0", sheet.Cell(13, 3).Style.NumberFormat.Format);
         Assert.True(sheet.Row(14).IsEmpty());
         Assert.Equal(header, Row(15));
-        Assert.Equal(["GAMMA", new DateTime(2026, 3, 1), 7.0, 1234.5], Row(16));
+        Assert.Equal(["GAMMA", new DateTime(2026, 3, 1), 7.0, null!, 1234.5], Row(16));
 
-        Assert.Equal(["Client", "Remise", "Mode", null!], Row(18));
-        Assert.Equal(["ACME", 15.75, 2.0, null!], Row(19));
+        Assert.Equal(["Client", "Remise", "Mode", null!, null!], Row(18));
+        Assert.Equal(["ACME", 15.75, 2.0, null!, null!], Row(19));
         Assert.Equal(20, sheet.LastRowUsed()!.RowNumber() + 1);
     }
 

@@ -22,9 +22,14 @@ CREATE TABLE ParametresSociete (Ide INT, NomAbrege NVARCHAR(20), Denomination NV
 INSERT INTO ParametresSociete VALUES (1, 'FICT', 'Fictive SA', 4321, 'CPT;STK');
 CREATE TABLE Options (Ide INT, NombreDecimalesPU SMALLINT, NombreDecimalesQu SMALLINT, NombreDecimalesDeviseReference SMALLINT);
 INSERT INTO Options VALUES (1, 4, 3, 2);
-CREATE TABLE Ventes (Client NVARCHAR(50), DateVente DATETIME, Quantite INT, Montant FLOAT, Actif BIT, IsSubTot BIT)
-INSERT INTO Ventes VALUES ('ACME', '2026-01-10 00:00:00', 3, 10.5, 1, 0), ('BETA', '2026-02-01 00:00:00', 5, 20.25, 1, 0),
-  ('GAMMA', '2026-03-01 00:00:00', 7, 1234.5, 0, 0), ('OLD', '2025-06-01 00:00:00', 9, 1, 1, 0)";
+CREATE TABLE Ventes (Client NVARCHAR(50), DateVente DATETIME, Quantite INT, Photo VARBINARY(8000), Montant FLOAT, Actif BIT, IsSubTot BIT)
+INSERT INTO Ventes VALUES ('ACME', '2026-01-10 00:00:00', 3, NULL, 10.5, 1, 0), ('BETA', '2026-02-01 00:00:00', 5, NULL, 20.25, 1, 0),
+  ('GAMMA', '2026-03-01 00:00:00', 7, NULL, 1234.5, 0, 0), ('OLD', '2025-06-01 00:00:00', 9, NULL, 1, 1, 0)";
+
+    /// <summary>
+    /// A 1×1 PNG: ACME's photo.
+    /// </summary>
+    private static readonly byte[] Photo = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
 
     private readonly Process _server;
 
@@ -65,6 +70,10 @@ INSERT INTO Ventes VALUES ('ACME', '2026-01-10 00:00:00', 3, 10.5, 1, 0), ('BETA
             connection.Open();
             command.CommandText = Script;
             command.ExecuteNonQuery();
+            command.CommandText = "UPDATE Ventes SET Photo = @Photo WHERE Client = @Client";
+            command.Parameters.AddWithValue("@Photo", Photo);
+            command.Parameters.AddWithValue("@Client", "ACME");
+            command.ExecuteNonQuery();
         }
         WriteReport("ventes", "Ventes du mois", @"
     <Client Type=""string"" Label=""Client"" InitialValue=""ACME"" />
@@ -73,11 +82,11 @@ INSERT INTO Ventes VALUES ('ACME', '2026-01-10 00:00:00', 3, 10.5, 1, 0), ('BETA
     <Taux Type=""number"" Label=""Taux"" InitialValue=""1.5"" />
     <Actif Type=""bool"" Label=""Actifs"" InitialValue=""1"" />
     <Mode Type=""options"" Label=""Mode"" InitialValue=""2""><Options><Option Label=""Résumé"" Value=""1"" /><Option Label=""Détail"" Value=""2"" /></Options></Mode>", @"
-SELECT Client, DateVente, Quantite, Montant, IsSubTot FROM Ventes WHERE DateVente >= @Debut AND Quantite >= @min AND Actif = {Actif}
+SELECT Client, DateVente, Quantite, Photo, Montant, IsSubTot FROM Ventes WHERE DateVente >= @Debut AND Quantite >= @min AND Actif = {Actif}
 UNION ALL
-SELECT 'Sous-total', NULL, SUM(Quantite), SUM(Montant), 1 FROM Ventes WHERE DateVente >= @Debut AND Quantite >= @Min AND Actif = {Actif}
+SELECT 'Sous-total', NULL, SUM(Quantite), NULL, SUM(Montant), 1 FROM Ventes WHERE DateVente >= @Debut AND Quantite >= @Min AND Actif = {Actif}
 UNION ALL
-SELECT Client, DateVente, Quantite, Montant, IsSubTot FROM Ventes WHERE Actif = 0
+SELECT Client, DateVente, Quantite, Photo, Montant, IsSubTot FROM Ventes WHERE Actif = 0
 SELECT Client, Montant * @Taux AS Remise, {Mode} AS Mode FROM Ventes WHERE Client = @Client AND DateVente >= '{Debut}'");
         WriteReport("vide", "Sans données", "", "SELECT Client FROM Ventes WHERE Quantite > 1000");
         WriteReport("erreur", "Erreur SQL", "", "SELECT * FROM Inconnue");

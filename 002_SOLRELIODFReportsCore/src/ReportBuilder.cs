@@ -76,7 +76,10 @@ public class ReportBuilder
 		foreach (var param in Parameters!)
 		{
 			command.Parameters.AddWithValue(param.Name, param.Value);
-			sqlCommand = sqlCommand.Replace($"{{{param.Name}}}", param.ToStringInvariant());
+			// A text value goes in as its parameter, never into the SQL: '{Name}' and {Name} both become @Name.
+			sqlCommand = param is ReportParamString
+				? sqlCommand.Replace($"'{{{param.Name}}}'", "@" + param.Name).Replace($"{{{param.Name}}}", "@" + param.Name)
+				: sqlCommand.Replace($"{{{param.Name}}}", param.ToStringInvariant());
 		}
 
 		command.CommandText = sqlCommand;

@@ -56,20 +56,34 @@ namespace SOLRELIO.DFReports.Core
 
                     //Gestion du mois
                     var month = GetMonth(values[1]);
+                    // "lm" in January and "nm" in December step into the year before or after.
+                    if (month == 0 && values[1] == "lm")
+                    {
+                        year--;
+                        month = 12;
+                    }
+                    else if (month == 13 && values[1] == "nm")
+                    {
+                        year++;
+                        month = 1;
+                    }
 
                     //Gestion du jour
                     var day = GetDay(values[2]);
 
                     //Effet de bord de l'arythmetique des dates, on peut se retrouver avec des ordinaux avec le jour 30 d'un mois de 30 jours (etc)
                     var daysInMonth = DateTime.DaysInMonth(year, month);
-                    // A day past the end of the month is clamped. For example, "y-2-31" gives 28
-                    // or 29 February depending on the year.
-                    if (day > daysInMonth)
+                    // "ld" on the 1st and "nd" on the month's last day step into the month before or
+                    // after.
+                    var dayStep = (day == 0 && values[2] == "ld") || (day == daysInMonth + 1 && values[2] == "nd");
+                    // Any other day past the end of the month is clamped. For example, "y-2-31" gives
+                    // 28 or 29 February depending on the year.
+                    if (day > daysInMonth && !dayStep)
                     {
                         day = daysInMonth;
                     }
 
-                    InitialValue = new DateTime(year, month, day);
+                    InitialValue = dayStep ? new DateTime(year, month, 1).AddDays(day - 1) : new DateTime(year, month, day);
                     Value = InitialValue;
                 }
                 catch (Exception)

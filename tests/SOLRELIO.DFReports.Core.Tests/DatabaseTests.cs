@@ -50,6 +50,8 @@ public class DatabaseTests(SqlServerFixture db) : IClassFixture<SqlServerFixture
 
         Assert.False(new DfrContext().Login(SqlServerFixture.Dossier, "admin", "wrong"));
         Assert.False(new DfrContext().Login(SqlServerFixture.Dossier, "nobody", "secret"));
+        Assert.False(new DfrContext().Login(SqlServerFixture.Dossier, "nobody", ""));
+        Assert.False(new DfrContext().Login(SqlServerFixture.Dossier, "invite", ""));
     }
 
     [Fact]
@@ -126,7 +128,7 @@ public class DatabaseTests(SqlServerFixture db) : IClassFixture<SqlServerFixture
         string file = reports.GetUniqueFilePathName("vide", "xlsx");
         reports.BuildReport(reports.GetReportDef(db.ReportFile("vide")), file, context.ConnectionString);
         using (var workbook = new XLWorkbook(file))
-            Assert.Equal("Pas de liste d'états à afficher.", workbook.Worksheet(1).Cell(4, 1).GetText());
+            Assert.Equal("Pas de liste d'états à afficher.", workbook.Worksheet(1).Cell(5, 1).GetText());
 
         var ex = Assert.Throws<SqlException>(() => reports.BuildReport(reports.GetReportDef(db.ReportFile("erreur")), file + "2", context.ConnectionString));
         Assert.Contains("no such table: Inconnue", ex.Message);

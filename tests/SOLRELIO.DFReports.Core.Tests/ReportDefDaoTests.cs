@@ -53,9 +53,11 @@ public sealed class ReportDefDaoTests : IDisposable
     {
         DateTime today = DateTime.Today;
         ReportDef def = ReportDefDao.GetReportDef(WriteParams(@"<A Type=""datetime"" InitialValue=""y-m-1"" /><B Type=""datetime"" InitialValue=""ly-12-31"" />
-<C Type=""datetime"" InitialValue=""y-2-31"" /><D Type=""datetime"" />"));
+<C Type=""datetime"" InitialValue=""y-2-31"" /><D Type=""datetime"" />
+<E Type=""datetime"" InitialValue=""y-lm-d"" /><F Type=""datetime"" InitialValue=""y-nm-d"" /><G Type=""datetime"" InitialValue=""y-m-ld"" /><H Type=""datetime"" InitialValue=""y-m-nd"" />"));
         Assert.Equal([new DateTime(today.Year, today.Month, 1), new DateTime(today.Year - 1, 12, 31),
-            new DateTime(today.Year, 2, DateTime.DaysInMonth(today.Year, 2)), today], def.Parameters.Select(p => p.Value));
+            new DateTime(today.Year, 2, DateTime.DaysInMonth(today.Year, 2)), today,
+            today.AddMonths(-1), today.AddMonths(1), today.AddDays(-1), today.AddDays(1)], def.Parameters.Select(p => p.Value));
     }
 
     [Fact]

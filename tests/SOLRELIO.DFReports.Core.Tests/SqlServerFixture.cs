@@ -17,7 +17,7 @@ public sealed class SqlServerFixture : IDisposable
 
     private const string Script = @"
 CREATE TABLE Utilisateurs (Utilisateur NVARCHAR(50), MotDePasse NVARCHAR(50));
-INSERT INTO Utilisateurs VALUES ('admin', 'secret');
+INSERT INTO Utilisateurs VALUES ('admin', 'secret'), ('invite', NULL);
 CREATE TABLE ParametresSociete (Ide INT, NomAbrege NVARCHAR(20), Denomination NVARCHAR(100), NumSerie INT, ModulesActives NVARCHAR(50));
 INSERT INTO ParametresSociete VALUES (1, 'FICT', 'Fictive SA', 4321, 'CPT;STK');
 CREATE TABLE Options (Ide INT, NombreDecimalesPU SMALLINT, NombreDecimalesQu SMALLINT, NombreDecimalesDeviseReference SMALLINT);
@@ -88,7 +88,7 @@ SELECT 'Sous-total', NULL, SUM(Quantite), NULL, SUM(Montant), 1 FROM Ventes WHER
 UNION ALL
 SELECT Client, DateVente, Quantite, Photo, Montant, IsSubTot FROM Ventes WHERE Actif = 0
 SELECT Client, Montant * @Taux AS Remise, {Mode} AS Mode FROM Ventes WHERE Client = @Client AND DateVente >= '{Debut}'");
-        WriteReport("vide", "Sans données", "", "SELECT Client FROM Ventes WHERE Quantite > 1000");
+        WriteReport("vide", "Sans données", @"<Client Type=""string"" InitialValue=""L'Atelier"" />", "SELECT Client FROM Ventes WHERE Client = '{Client}'");
         WriteReport("erreur", "Erreur SQL", "", "SELECT * FROM Inconnue");
         WriteRegistry();
     }

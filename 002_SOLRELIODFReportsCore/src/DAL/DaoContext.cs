@@ -34,9 +34,8 @@ namespace SOLRELIO.DFReports.Core.DAL
             dbCommand.Parameters.AddWithValue("Username", username);
 
             dbConnection.Open();
-            string ret = dbCommand.ExecuteScalar() as string ?? string.Empty;
-
-            return ret == password;
+            // An unknown user, or one with no stored password, is refused.
+            return dbCommand.ExecuteScalar() is string ret && ret == password;
         }
 
         public string GetDFReportPath(string dossierRegName)

@@ -13,7 +13,7 @@ namespace SOLRELIO.DFReports.Core.DAL
 
         public static string GetUniqueFileName(string baseName, string extension)
         {
-            return $"{baseName}_{DateTime.Now:yyMMddhhmmss}.{extension}";
+            return $"{baseName}_{DateTime.Now:yyMMddHHmmss}.{extension}";
         }
 
         public static string GetUniqueFilePathName(string baseName, string extension)

@@ -38,7 +38,7 @@ namespace SOLRELIO.DFReports.Core.DAL
                 var parameters = new List<IReportParam>();
 
                 int parameterIndex = 0;
-                foreach (XmlElement xmlParam in xmlParams.ChildNodes)
+                foreach (XmlElement xmlParam in xmlParams.ChildNodes.OfType<XmlElement>())
                 {
                     string typeName = xmlParam.Name;
                     string label = xmlParam.Attributes["Label"]?.Value ?? string.Empty;
@@ -73,7 +73,7 @@ namespace SOLRELIO.DFReports.Core.DAL
         {
             if (xmlOptions == null) return null;
             var ret = new List<ReportParamOptionsItem>();
-            foreach (XmlElement xmlOption in xmlOptions.ChildNodes)
+            foreach (XmlElement xmlOption in xmlOptions.ChildNodes.OfType<XmlElement>())
             {
                 string? label = xmlOption.Attributes["Label"]?.Value;
                 string? value = xmlOption.Attributes["Value"]?.Value;

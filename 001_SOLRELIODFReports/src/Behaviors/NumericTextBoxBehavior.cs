@@ -54,8 +54,9 @@ namespace SOLRELIO.DFReports.Behaviors
                 return;
             }
 
-            // AllowDecimal is read from the TextBox that raised the event.
-            bool allowDecimal = GetAllowDecimal((DependencyObject)sender);
+            // AllowDecimal is read from the behavior, or from the TextBox that raised the event when
+            // it is set there.
+            bool allowDecimal = AllowDecimal || GetAllowDecimal((DependencyObject)sender);
 
             if (allowDecimal)
             {

@@ -38,12 +38,12 @@ namespace SOLRELIO.DFReports.Converters
                 _lastConverter = (System.Windows.Data.IValueConverter)values[2];
             }
 
-            if (this.Converter != null)
+            if (_lastConverter != null)
             {
-                return this.Converter.Convert(values[0], targetType, _lastParameter, culture);
+                return _lastConverter.Convert(values[0], targetType, _lastParameter, culture);
             }
 
-            // Without a Converter the first value passes through unchanged.
+            // Without a converter the first value passes through unchanged.
             return values[0];
         }
 

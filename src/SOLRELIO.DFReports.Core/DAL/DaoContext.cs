@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using System.Data.Common;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using SOLRELIO.DFReports.Core.Properties;
@@ -57,9 +56,7 @@ namespace SOLRELIO.DFReports.Core.DAL
         private static string RemoveProvider(string connectionString)
         {
             if (string.IsNullOrEmpty(connectionString)) return string.Empty;
-            var oleDbSb = new OleDbConnectionStringBuilder(connectionString);
-
-            DbConnectionStringBuilder sb = oleDbSb;
+            var sb = new OleDbConnectionStringBuilder(connectionString);
             sb.Remove("provider");
             sb.Remove("datatypecompatibility");
 

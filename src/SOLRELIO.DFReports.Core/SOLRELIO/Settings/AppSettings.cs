@@ -34,8 +34,8 @@ namespace SOLRELIO.DFReports.Core.SOLRELIO.Settings
 
         public void Reload()
         {
-            User = (U)_provider.GetSettings<U>(SettingTarget.User);
-            Machine = (M)_provider.GetSettings<M>(SettingTarget.Machine);
+            User = _provider.GetSettings<U>(SettingTarget.User);
+            Machine = _provider.GetSettings<M>(SettingTarget.Machine);
         }
 
         public void Save()

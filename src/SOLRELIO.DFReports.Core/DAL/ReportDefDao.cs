@@ -40,15 +40,15 @@ namespace SOLRELIO.DFReports.Core.DAL
                 int parameterIndex = 0;
                 foreach (XmlElement xmlParam in xmlParams.ChildNodes.OfType<XmlElement>())
                 {
-                    string typeName = xmlParam.Name;
+                    string name = xmlParam.Name;
                     string label = xmlParam.Attributes["Label"]?.Value ?? string.Empty;
-                    string nullableType = xmlParam.Attributes["Type"]?.Value ?? string.Empty;
+                    string typeName = xmlParam.Attributes["Type"]?.Value ?? string.Empty;
                     string format = xmlParam.Attributes["Format"]?.Value ?? string.Empty;
                     string initialValue = xmlParam.Attributes["InitialValue"]?.Value ?? string.Empty;
                     string description = xmlParam.Attributes["Description"]?.Value ?? string.Empty;
                     IList<ReportParamOptionsItem>? options = GetOptions(xmlParam.SelectSingleNode("Options"), initialValue);
 
-                    IReportParam param = CreateParam(parameterIndex++, nullableType, typeName, label, initialValue, format, description, options);
+                    IReportParam param = CreateParam(parameterIndex++, typeName, name, label, initialValue, format, description, options);
                     parameters.Add(param);
                 }
 

@@ -7,14 +7,14 @@ namespace SOLRELIO.DFReports.Core.DAL
 {
     class DaoContext
     {
-        public const string DPIFAC_BASE_KEY = @"Software\Fictive Logiciels\SOLRELIOFac";
+        public const string SOLRELIOFAC_BASE_KEY = @"Software\Fictive Logiciels\SOLRELIOFac";
 
         private readonly RegistryKey _dfKey;
         private readonly RegistryKey _connectionsKey;
 
         public DaoContext()
         {
-            _dfKey = Registry.CurrentUser.OpenSubKey(DPIFAC_BASE_KEY) ?? throw new EntryPointNotFoundException(Resources.SOLRELIOFacNotConfigured);
+            _dfKey = Registry.CurrentUser.OpenSubKey(SOLRELIOFAC_BASE_KEY) ?? throw new EntryPointNotFoundException(Resources.SOLRELIOFacNotConfigured);
             _connectionsKey = _dfKey.OpenSubKey("Connections") ?? throw new EntryPointNotFoundException(Resources.SOLRELIOFacNotConfigured);
         }
 

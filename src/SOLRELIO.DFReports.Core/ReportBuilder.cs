@@ -95,13 +95,13 @@ public class ReportBuilder
 				if (needHeader)
 				{
 					writer.NewLine();
-					CreateColumns(reader, writer!);
+					CreateColumns(reader, writer);
 					needHeader = false;
 					noData = false;
 				}
 
 				var isSubTot = _isSubTotColIndex >= 0 && (Boolean)reader[_isSubTotColIndex];
-				WriteRow(reader, writer!, isSubTot);
+				WriteRow(reader, writer, isSubTot);
 
 				if (isSubTot)
 				{
@@ -140,10 +140,10 @@ public class ReportBuilder
 			colNo++;
 			if (colNo > _columnCount)
 			{
-				writer!.AddColumn(10.71);
+				writer.AddColumn(10.71);
 				_columnCount = colNo;
 			}
-			writer!.WriteText(reader.GetName(i), XlsStyles.HeaderText);
+			writer.WriteText(reader.GetName(i), XlsStyles.HeaderText);
 		}
 	}
 
@@ -163,10 +163,10 @@ public class ReportBuilder
 			{
 				case TypeCode.Char:
 				case TypeCode.String:
-					writer!.WriteText(value as String, isSubTot ? XlsStyles.FooterText : XlsStyles.Normal);
+					writer.WriteText(value as String, isSubTot ? XlsStyles.FooterText : XlsStyles.Normal);
 					break;
 				case TypeCode.DateTime:
-					writer!.WriteDate(value as DateTime?, isSubTot ? XlsStyles.FooterDate : XlsStyles.NormalDate);
+					writer.WriteDate(value as DateTime?, isSubTot ? XlsStyles.FooterDate : XlsStyles.NormalDate);
 					break;
 				case TypeCode.Boolean:
 				case TypeCode.SByte:
@@ -177,21 +177,21 @@ public class ReportBuilder
 				case TypeCode.UInt32:
 				case TypeCode.Int64:
 				case TypeCode.UInt64:
-					writer!.WriteNumber(value, isSubTot ? XlsStyles.FooterInt : XlsStyles.NormalInt);
+					writer.WriteNumber(value, isSubTot ? XlsStyles.FooterInt : XlsStyles.NormalInt);
 					break;
 				case TypeCode.Single:
 				case TypeCode.Double:
 				case TypeCode.Decimal:
-					writer!.WriteNumber(value, isSubTot ? XlsStyles.FooterNumber : XlsStyles.NormalNumber);
+					writer.WriteNumber(value, isSubTot ? XlsStyles.FooterNumber : XlsStyles.NormalNumber);
 					break;
 				case TypeCode.Object:
 					if (value is Byte[] img)
 					{
-						writer!.WriteImage(img);
+						writer.WriteImage(img);
 					}
 					else
 					{
-						writer!.WriteText(null, isSubTot ? XlsStyles.FooterText : XlsStyles.Normal);
+						writer.WriteText(null, isSubTot ? XlsStyles.FooterText : XlsStyles.Normal);
 					}
 					break;
 				default:

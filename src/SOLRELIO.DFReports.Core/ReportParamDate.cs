@@ -106,14 +106,13 @@ namespace SOLRELIO.DFReports.Core
         {
             // The tokens y, ly and ny mean this year, last year and next year. Anything else must
             // parse as an integer.
-            var year = initialYear switch
+            return initialYear switch
             {
                 "y" => DateTime.Today.Year,
                 "ly" => DateTime.Today.Year - 1,
                 "ny" => DateTime.Today.Year + 1,
                 _ => int.Parse(initialYear)
             };
-            return year;
         }
 
         /// <summary>
@@ -125,14 +124,13 @@ namespace SOLRELIO.DFReports.Core
         {
             // The tokens m, lm and nm mean this month, one less and one more. Anything else must
             // parse as an integer.
-            var month = initialMonth switch
+            return initialMonth switch
             {
                 "m" => DateTime.Today.Month,
                 "lm" => DateTime.Today.Month - 1,
                 "nm" => DateTime.Today.Month + 1,
                 _ => int.Parse(initialMonth)
             };
-            return month;
         }
 
         /// <summary>
@@ -144,14 +142,13 @@ namespace SOLRELIO.DFReports.Core
         {
             // The tokens d, ld and nd mean today's day of month, one less and one more. Anything
             // else must parse as an integer.
-            var day = initialDay switch
+            return initialDay switch
             {
                 "d" => DateTime.Today.Day,
                 "ld" => DateTime.Today.Day - 1,
                 "nd" => DateTime.Today.Day + 1,
                 _ => int.Parse(initialDay)
             };
-            return day;
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace SOLRELIO.DFReports.Core.DAL
                 }
 
                 ReportInfo reportInfo = CreateReportInfo(file, xmlRoot);
-                var reportDef = new ReportDef
+                return new ReportDef
                 {
                     Id = reportInfo.Id,
                     Name = reportInfo.Name,
@@ -61,7 +61,6 @@ namespace SOLRELIO.DFReports.Core.DAL
                     Parameters = [.. parameters],
                     SqlCommand = SelectSingleNodeInnerText(xmlRoot, "SqlCommand", true) ?? string.Empty
                 };
-                return reportDef;
             }
             catch (Exception ex)
             {
